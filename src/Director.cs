@@ -67,9 +67,8 @@ public class Director {
     {
       if (range >= Vector3.Distance(pos, source.transform.position))
       {
-        // The angle is measured between two position vectors taken from the origin, not relative
-        // to pos.
-        float multiplier = 1 + Vector3.Angle(pos + dir, source.transform.position) / 100;
+        // The angle is between the facing direction and the direction from pos to the throwable.
+        float multiplier = 1 + Vector3.Angle(dir, source.transform.position - pos) / 100;
 
         if (closest == null || Vector3.Distance(pos, source.transform.position) * multiplier < currDistance)
         { 
