@@ -21,8 +21,9 @@ public class HighscoreScript : MonoBehaviour {
   {
     scores = Director.Scores;
 
-    // Only lengths of 1 to 4 show anything; the panels are inactive to begin with.
-    switch(scores.Length)
+    // Only lengths of 1 to 4 show anything, and no scores show nothing; the panels are inactive to
+    // begin with.
+    switch(scores == null ? 0 : scores.Length)
     {
       case 1:
         player1.gameObject.SetActive(true);

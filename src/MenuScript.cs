@@ -75,8 +75,11 @@ public class MenuScript : MonoBehaviour {
       countdownComponent.text = timeLeft.ToString();
       if (time + 10 <= Time.time)
       {
-        // The same list is handed over as an array copy, in join order.
+        // A new game starts from a cleared Director; the list is handed over as an array copy, in
+        // join order, and then emptied for the next game.
+        Director.Clear();
         Director.AddControls(controls);
+        controls.Clear();
         Application.LoadLevel("GameScene");
       }
     }

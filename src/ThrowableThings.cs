@@ -19,8 +19,8 @@ public class ThrowableThings : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         
-        // With <=, one more than MaxThrowables can be alive at once.
-        if (Time.time - lastTime >= difTime && Director.Throwables.Count <= MaxThrowables)
+        // Strict < keeps live throwables at or below MaxThrowables from this spawner.
+        if (Time.time - lastTime >= difTime && Director.Throwables.Count < MaxThrowables)
         {
             difTime = Random.Range(5f, 15f);
             lastTime = Time.time;

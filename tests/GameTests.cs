@@ -53,7 +53,7 @@ public class GameTests {
     return seen.Count > before;
   }
 
-  // Job 1, with the repeated and the fifth join: the join list is never cleared, so one test.
+  // Job 1, with the repeated and the fifth join, then a new game from the menu loaded again.
   [Fact]
   public void MenuJoinsFourControlsCountsDownAndLoadsTheGame() {
     Load("MenuScene");
@@ -74,6 +74,13 @@ public class GameTests {
     Assert.Equal(Enumerable.Range(1, 11).Reverse().Select(n => n.ToString()), shown.Distinct());
     Assert.InRange(Time.time - joined, 10f, 10.1f);
     Assert.Equal("GameScene", Application.loadedLevelName);
+
+    Load("MenuScene");
+    Press(KeyCode.Comma);
+    Run(10.1f);
+    Assert.Equal("GameScene", Application.loadedLevelName);
+    Assert.Equal(new[] { 6 }, Director.Controls);
+    Assert.Single(Director.Players);
   }
 
   // Job 2
@@ -170,6 +177,11 @@ public class GameTests {
     Assert.Equal("4", highscore.player1.GetComponentInChildren<Text>().text);
     Assert.Equal("6", highscore.player2.GetComponentInChildren<Text>().text);
     Assert.False(highscore.player3.gameObject.activeSelf);
+
+    // With no death recorded there is no score, and no panel shows.
+    Director.Clear();
+    Load("HighscoreScene");
+    Assert.False(Object.FindObjectsOfType<HighscoreScript>()[0].player1.gameObject.activeSelf);
   }
 
   // Job 6
@@ -451,7 +463,7 @@ public class GameTests {
   }
 
   [Fact]
-  public void ThrowableThingsCapAllowsOneMoreThanThrowingCrowedCap() {
+  public void BothSpawnersStopAtTheirCap() {
     ThrowingCrowed crowd = null;
     Load(() => {
       crowd = new GameObject("Crowd").AddComponent<ThrowingCrowed>();
@@ -467,7 +479,7 @@ public class GameTests {
     things.ChancesArray = crowd.ChancesArray;
     things.MaxThrowables = 1;
     Run(40);
-    Assert.Equal(2, Director.Throwables.Count);
+    Assert.Single(Director.Throwables);
   }
 
   [Fact]
