@@ -22,7 +22,7 @@ public class FireBall : MonoBehaviour {
     //Destroy itself after 500 frames.
     ++counter;
     this.transform.position += this.transform.forward * speed * Time.deltaTime;
-    if (counter >= (uint)500)
+    if (counter >= 500)
     {
       Object.Destroy(this.gameObject);
     }
