@@ -42,7 +42,7 @@ public class Boss : MonoBehaviour {
   public float lastTime;
   public GameObject[] targets;
 
-  private int x;
+  private int targetIndex;
 
   // Update is called once per frame
   void Update() {
@@ -59,13 +59,13 @@ public class Boss : MonoBehaviour {
         case 1:
           // A dead target uses up the turn without firing, so the count only advances on living
           // targets.
-          x = Random.Range(0, targets.Length);
+          targetIndex = Random.Range(0, targets.Length);
 
-          if (!targets[x].GetComponent<HealthSystem>().IsDead)
+          if (!targets[targetIndex].GetComponent<HealthSystem>().IsDead)
           {
-            Vector3 velocity = targets[x].transform.position;
-            velocity.y = 0.5f;
-            this.transform.LookAt(velocity);
+            Vector3 targetPosition = targets[targetIndex].transform.position;
+            targetPosition.y = 0.5f;
+            this.transform.LookAt(targetPosition);
 
             ShootFireBall();
 
@@ -102,8 +102,8 @@ public class Boss : MonoBehaviour {
         case 3:
           if (Timer)
           {
-            x = Random.Range(0, targets.Length);
-            this.transform.LookAt(targets[x].transform.position);
+            targetIndex = Random.Range(0, targets.Length);
+            this.transform.LookAt(targets[targetIndex].transform.position);
 
             this.Beam();
 
