@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// The jobs of the game, run through the stand-in's frames on objects joined as the host joins them;
+/// What the game does, run through the stand-in's frames on objects joined as the host joins them;
 /// then the rules they rest on. The engine, Director and the menu's join list are static, so every
 /// test starts from a fresh engine and they run one at a time.
 /// </summary>
@@ -53,7 +53,7 @@ public class GameTests {
     return seen.Count > before;
   }
 
-  // Job 1, with the repeated and the fifth join, then a new game from the menu loaded again.
+  // With the repeated and the fifth join, then a new game from the menu loaded again.
   [Fact]
   public void MenuJoinsFourControlsCountsDownAndLoadsTheGame() {
     Load("MenuScene");
@@ -83,7 +83,6 @@ public class GameTests {
     Assert.Single(Director.Players);
   }
 
-  // Job 2
   [Fact]
   public void GameStartGivesEachPlayerItsControlInJoinOrder() {
     Director.AddControls(new List<int> { 6, 5 });
@@ -97,7 +96,6 @@ public class GameTests {
     Assert.True(Director.Players[1].transform.position.x > second.x);
   }
 
-  // Job 3
   [Fact]
   public void PlayerPicksUpThrowsAtTheBossScoresWalksAndRevivesATeammate() {
     Director.AddControls(new List<int> { 5, 6 });
@@ -126,7 +124,6 @@ public class GameTests {
     Assert.False(five.GetComponent<HealthSystem>().IsDead);
   }
 
-  // Job 4
   [Fact]
   public void PlayerHealthShowsHitsRegeneratesDiesWithItsScoreAndRevives() {
     HealthSystem health = null;
@@ -158,7 +155,6 @@ public class GameTests {
     Assert.Equal(Color.white, sprite.color);
   }
 
-  // Job 5
   [Fact]
   public void GameOverShowsOneScorePerPlayerInJoinOrder() {
     Director.AddControls(new List<int> { 5, 6 });
@@ -184,7 +180,6 @@ public class GameTests {
     Assert.False(Object.FindObjectsOfType<HighscoreScript>()[0].player1.gameObject.activeSelf);
   }
 
-  // Job 6
   [Fact]
   public void BossFiresAVolleyThenCallsLightningWavesMovingOnlyThenAndFiresAgain() {
     Boss boss = null;
@@ -205,7 +200,6 @@ public class GameTests {
     Assert.Matches("^F{7}m(Lm){0,3}LF+$", Regex.Replace(events, "m+", "m"));
   }
 
-  // Job 7
   [Fact]
   public void FireballFliesForwardHurtsThePlayerItTouchesAndIsGoneAfter500Frames() {
     HealthSystem health = null;
@@ -226,7 +220,6 @@ public class GameTests {
     Assert.False(fireball);
   }
 
-  // Job 8
   [Fact]
   public void LightningHurtsOncePlayersWithinItsRadiusThreeSecondsAfterItLands() {
     HealthSystem near = null, far = null;
@@ -248,7 +241,6 @@ public class GameTests {
     Assert.Equal(70, near.health);
   }
 
-  // Job 9
   [Fact]
   public void BeamShowsAfterItsLoadUpAndIsGoneBeamVanishLater() {
     Load(() => Resources.Add("Beam", Scenes.BeamPrefab()));
@@ -264,7 +256,6 @@ public class GameTests {
     Assert.False(beam);
   }
 
-  // Job 10
   [Fact]
   public void BossHealthFlashesRegeneratesAndDies() {
     HealthSystemBoss health = null;
@@ -289,7 +280,6 @@ public class GameTests {
     Assert.True(health.IsDead);
   }
 
-  // Job 11
   [Fact]
   public void SpawnerLaunchesAWeightedPickAfterFiveSeconds() {
     Load(() => {
@@ -306,7 +296,6 @@ public class GameTests {
     Assert.True(Vector3.Distance(barrel.transform.position, Vector3.zero) > 3);
   }
 
-  // Job 12
   [Fact]
   public void ThrownThrowableHurtsTheBossScoresBreaksAndLeavesImpactsWhereItHits() {
     GameObject thrower = null, prefab = null;
@@ -338,7 +327,6 @@ public class GameTests {
     Assert.Equal(2, thrower.GetComponent<PlayerController>().Score);
   }
 
-  // Job 13
   [Fact]
   public void GravityEnhancerPullsDownAndPushesForATimeByMass() {
     GameObject prefab = null;
@@ -358,7 +346,6 @@ public class GameTests {
     Assert.Equal(0, pushed.y);
   }
 
-  // Job 14
   [Fact]
   public void AnimalFleesTheNearerPlayerAndWandersOtherwise() {
     Animal fleeing = null, wandering = null;
@@ -377,7 +364,7 @@ public class GameTests {
     Assert.InRange(Vector3.Distance(wandering.transform.position, new Vector3(-20, 0, 20)), 0.01f, 1.5f);
   }
 
-  // Job 15, and a depth mode already set is kept
+  // And a depth mode already set is kept.
   [Fact]
   public void CameraDepthTextureIsTurnedOnWhenNoneIsSet() {
     Camera plain = null, set = null;
