@@ -53,7 +53,7 @@ public class GameTests {
     return seen.Count > before;
   }
 
-  // With the repeated and the fifth join, then a new game from the menu loaded again.
+  // Also covers the repeated and the fifth join, and a new game from the menu loaded again.
   [Fact]
   public void MenuJoinsFourControlsCountsDownAndLoadsTheGame() {
     Load("MenuScene");
@@ -364,7 +364,7 @@ public class GameTests {
     Assert.InRange(Vector3.Distance(wandering.transform.position, new Vector3(-20, 0, 20)), 0.01f, 1.5f);
   }
 
-  // And a depth mode already set is kept.
+  // Also checks that a depth mode already set is kept.
   [Fact]
   public void CameraDepthTextureIsTurnedOnWhenNoneIsSet() {
     Camera plain = null, set = null;
